@@ -42,12 +42,14 @@ public class EnemyTests : LevelPlay {
     }
 
     [Fact]
-    public void DummySpawner() {
-        var spawn = GameObject.Find("DummySpawn").transform;
+    public void DummySpawner() => Respawns(GameObject.Find("DummySpawn").transform, 5, 3);
+
+    // The spawner's one child, broken by bullets, comes back after this many seconds, not before.
+    static void Respawns(Transform spawn, int hits, float seconds) {
         Assert.Equal(1, spawn.childCount);
-        for (int i = 0; i < 5; i++) Hit(Dummy);
+        for (int i = 0; i < hits; i++) Hit(spawn.GetChild(0).gameObject);
         Assert.Equal(0, spawn.childCount);
-        Seconds(2.8f);
+        Seconds(seconds - 0.2f);
         Assert.Equal(0, spawn.childCount);
         Seconds(0.2f);
         Assert.Equal(1, spawn.childCount);
@@ -120,14 +122,8 @@ public class EnemyTests : LevelPlay {
     [Fact]
     public void MobSpawner() {
         var spawn = GameObject.Find("MobSpawn").transform;
-        Assert.Equal(1, spawn.childCount);
         Assert.Equal(new Vector3(40, 0, 0), Mob.transform.position);
-        for (int i = 0; i < 3; i++) Hit(Mob);
-        Assert.Equal(0, spawn.childCount);
-        Seconds(4.8f);
-        Assert.Equal(0, spawn.childCount);
-        Seconds(0.2f);
-        Assert.Equal(1, spawn.childCount);
+        Respawns(spawn, 3, 5);
         Seconds(1);
         Assert.Equal(1, spawn.childCount);
     }
