@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-    public enum KeyCode { None, Space, E, Alpha1, Alpha2, Alpha3, Alpha4, Escape, UpArrow, DownArrow, W, A, S, D }
+    public enum KeyCode { Space, E, Alpha1, Alpha2, Alpha3, Alpha4, Escape, UpArrow, DownArrow, W, A, S, D }
 
     // The host sets the state; unset reads as 0 or false.
     public static class Input {
@@ -39,7 +39,6 @@ namespace UnityEngine {
     }
 
     public static class Debug {
-        public static void Log(object message) => Console.WriteLine(message);
         public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
         public static void LogError(object message, Object context) => Console.WriteLine("Error: " + message);
     }

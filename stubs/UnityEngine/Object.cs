@@ -138,7 +138,6 @@ namespace UnityEngine {
         public void Rotate(Vector3 euler) => localRotation = localRotation * Quaternion.Euler(euler);
         public void LookAt(Vector3 target) => rotation = Quaternion.LookRotation(target - position);
         public void LookAt(Transform target) => LookAt(target.position);
-        public Vector3 TransformDirection(Vector3 v) => rotation * v;
         public Vector3 TransformDirection(float x, float y, float z) => rotation * new Vector3(x, y, z);
     }
 

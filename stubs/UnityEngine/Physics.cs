@@ -25,9 +25,9 @@ namespace UnityEngine {
         public void AddTorque(float torque) => angularVelocity += torque;
     }
 
-    public class Collider : Component {
+    public abstract class Collider : Component {
         public bool enabled = true;
-        internal virtual (Vector3 mid, Vector3 half) Box() => (transform.position, Vector3.zero);
+        internal abstract (Vector3 mid, Vector3 half) Box();
     }
 
     public class BoxCollider : Collider {
