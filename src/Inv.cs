@@ -16,6 +16,7 @@ public class Inv : MonoBehaviour {
     private float PickTime;
     private bool buttonPress;
     private int active;
+    private Item held;
 
     /// <summary>
     /// The static list is rebuilt on every Start, so loading a scene with this component empties
@@ -42,16 +43,22 @@ public class Inv : MonoBehaviour {
                 gun.transform.localRotation = Quaternion.Euler(list[active].rot);
 
                 CurGun = list[active].prefab_gun;
+                held = list[active];
+                // The copy goes on from the entry's saved count.
+                gun.GetComponent<Item>().num = list[active].num;
 
                 // SendMessage calls On on the first child's scripts, which is what lets a gun or
                 // med kit fire; without it a fresh copy stays inert.
                 gun.transform.GetChild(0).SendMessage("On");
             }
             else {
-                // A different prefab name in the active slot means the held object is stale, so it
-                // is destroyed and replaced.
-                if (CurGun != list[active].prefab_gun) {
+                // A different entry in the active slot means the held object is stale, so it is
+                // destroyed and replaced.
+                if (held != list[active]) {
                     Destroy(transform.FindChild("Main Camera").GetChild(0).gameObject);
+                    // Destroy waits for the end of the frame, so child 0 is let go now for the new
+                    // copy.
+                    transform.FindChild("Main Camera").GetChild(0).SetParent(null);
                     GameObject gun = Instantiate(Resources.Load<GameObject>(list[active].prefab_gun));
 
                     Destroy(gun.GetComponent<BoxCollider>());
@@ -62,6 +69,8 @@ public class Inv : MonoBehaviour {
                     gun.transform.localRotation = Quaternion.Euler(list[active].rot);
 
                     CurGun = list[active].prefab_gun;
+                    held = list[active];
+                    gun.GetComponent<Item>().num = list[active].num;
                     gun.transform.GetChild(0).SendMessage("On");
                 }
             }
@@ -159,12 +168,13 @@ public class Inv : MonoBehaviour {
         }
     }
     /// <summary>
-    /// Drops an item back into the world as a fresh prefab a step in front of the player and
-    /// slightly raised, then removes its icon and list entry.
+    /// Drops an item back into the world as a fresh prefab with its count, a step in front of the
+    /// player and slightly raised, then removes its icon and list entry.
     /// </summary>
     void remove(Item item, GameObject obj) {
         GameObject retTmp = Resources.Load<GameObject>(item.prefab_gun);
         GameObject ret = Instantiate(retTmp);
+        ret.GetComponent<Item>().num = item.num;
         ret.transform.position = transform.position + transform.forward + transform.up * 0.1f;
         Destroy(obj);
         list.Remove(item);

@@ -46,7 +46,8 @@ public class PlayerMove : MonoBehaviour {
             if (Time.realtimeSinceStartup > dashTimer) {
                 float X = Input.GetAxis("Horizontal");
                 float Z = Input.GetAxis("Vertical");
-                if (!dashReady) {
+                // Done once a dash, while its gravity is still off.
+                if (!dashReady && !GetComponent<Rigidbody>().useGravity) {
                     GetComponent<CapsuleCollider>().enabled = true;
                     GetComponent<Rigidbody>().useGravity = true;
                     // Velocity is zeroed when the dash ends so the impulse does not carry on into

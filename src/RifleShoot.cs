@@ -24,5 +24,7 @@ public class RifleShoot : MonoBehaviour
     }
     public void On(){
         itOn = true;
+        // A copy taken in hand goes on from the count that Inv gave its Item.
+        ammo = GetComponentInParent<Item>().num;
     }
 }

@@ -9,8 +9,10 @@ public class SceneManag : MonoBehaviour {
     private bool escRel;
     public void PlayPressed() {
         
-        // Score and HP are static and outlive scenes, so a new game resets both by hand.
+        // Score, HP and the next level's threshold are static and outlive scenes, so a new game
+        // resets them by hand.
         ScoreManeger.Score = 0;
+        ScoreManeger.Nextlvl = 150;
         PlayerMove.HP = 10;
         SceneManager.LoadScene("Level1");
     }

@@ -6,9 +6,9 @@ public class ScoreManeger : MonoBehaviour {
     public static int Score = 0;
     /// <summary>
     /// Static so it lasts across scenes; once passed it is set to 1000000, so the jump to
-    /// "LevelInf" happens only once.
+    /// "LevelInf" happens only once a game.
     /// </summary>
-    static int Nextlvl = 150;
+    public static int Nextlvl = 150;
     Text text;
 
     private void Start() {

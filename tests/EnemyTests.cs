@@ -144,6 +144,11 @@ public class EnemyTests : LevelPlay {
         ScoreManeger.Score = 500;
         Engine.Step();
         Assert.Equal("Level1", SceneManager.GetActiveScene().name);
+        // A new game goes on to LevelInf again.
+        GameObject.Find("Canvas/Pause").GetComponent<SceneManag>().PlayPressed();
+        ScoreManeger.Score = 151;
+        Engine.Step();
+        Assert.Equal("LevelInf", SceneManager.GetActiveScene().name);
     }
 
     [Fact]

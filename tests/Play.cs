@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -13,7 +12,7 @@ public abstract class Play {
         Engine.Clear();
         PlayerMove.HP = 10;
         ScoreManeger.Score = 0;
-        typeof(ScoreManeger).GetField("Nextlvl", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 150);
+        ScoreManeger.Nextlvl = 150;
     }
 
     protected static void Seconds(float seconds) => Engine.Step((int)MathF.Round(seconds / Engine.step));

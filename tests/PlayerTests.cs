@@ -43,6 +43,10 @@ public class PlayerTests : LevelPlay {
         // Space held: no second dash.
         Seconds(0.5f);
         Assert.Equal(z, player.transform.position.z);
+        // Space still held: the dash's end is not done again, so a fall goes on.
+        body.velocity = new Vector3(0, -1, 0);
+        Engine.Step();
+        Assert.Equal(-1, body.velocity.y);
         Input.keys.Remove(KeyCode.Space);
         Engine.Step();
         Input.axes["Horizontal"] = 1;
@@ -81,19 +85,37 @@ public class PlayerTests : LevelPlay {
         Assert.Equal("Pistol", hand.GetChild(0).GetComponent<Item>().prefab_gun);
         Hold(KeyCode.Alpha3, 0.04f);
         Assert.Equal(0, hand.childCount);
+        // Each entry keeps its own count: a switch to another rifle, quick switches, and a used
+        // rifle taken in hand again.
+        Give("WeaponR");
+        Fire(1);
+        Hold(KeyCode.Alpha2, 0.04f);
+        Input.keys.Add(KeyCode.Alpha3);
+        Engine.Step();
+        Input.keys.Clear();
+        Input.keys.Add(KeyCode.Alpha1);
+        Engine.Step();
+        Input.keys.Clear();
+        Engine.Step(2);
+        Assert.Equal(new[] { -1, 30, 29 }, Inv.list.Select(i => i.num));
+        Hold(KeyCode.Alpha3, 0.04f);
+        Fire(1);
+        Assert.Equal(28, Inv.list[2].num);
     }
 
     [Fact]
     public void InventoryPanel() {
         Give("Pistol");
         Give("WeaponR");
+        Hold(KeyCode.Alpha2, 0.04f);
+        Fire(1);
         Hold(KeyCode.E, 0.04f);
         Assert.True(Cells.gameObject.activeSelf);
         Assert.False(player.GetComponent<PlayerMove>().enabled);
         Assert.Equal(CursorLockMode.None, Cursor.lockState);
         Assert.False(hand.GetChild(0).gameObject.activeSelf);
         Assert.Null(Cells.GetChild(0).GetChild(0).GetChild(0).GetComponent<Text>().text);
-        Assert.Equal("30", Cells.GetChild(1).GetChild(0).GetChild(0).GetComponent<Text>().text);
+        Assert.Equal("29", Cells.GetChild(1).GetChild(0).GetChild(0).GetComponent<Text>().text);
         Assert.Equal(0, Cells.GetChild(2).childCount);
         Hold(KeyCode.E, 0.04f);
         Assert.False(Cells.gameObject.activeSelf);
@@ -106,6 +128,7 @@ public class PlayerTests : LevelPlay {
         Assert.Equal("Pistol", Inv.list.Single().prefab_gun);
         var dropped = Engine.Find<Item>().Single(i => i.prefab_gun == "WeaponR");
         Assert.Equal(1, dropped.transform.position.z, 2);
+        Assert.Equal(29, dropped.num);
         Assert.Equal(0, Cells.GetChild(1).childCount);
     }
 
@@ -181,6 +204,9 @@ public class PlayerTests : LevelPlay {
         Assert.Equal(10, PlayerMove.HP);
         Seconds(1);
         Assert.Equal(1, Inv.list[0].num);
+        // Taken in hand again, the kit keeps its one charge.
+        Hold(KeyCode.Alpha2, 0.04f);
+        Hold(KeyCode.Alpha1, 0.04f);
         PlayerMove.HP = 5;
         Seconds(0.1f);
         Assert.Equal(8, PlayerMove.HP);

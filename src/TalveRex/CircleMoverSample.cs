@@ -20,13 +20,13 @@ namespace TalveRex{
 		{
 			// Input is read in Update and stored, then applied in FixedUpdate where physics forces
 			// belong.
-			torque = Input.GetAxis("Horizontal") * moveSpeed * Time.deltaTime;
+			torque = Input.GetAxis("Horizontal") * moveSpeed;
 		}
 
 		void FixedUpdate() 
 		{
 			// Negative so that positive Horizontal (D) turns clockwise in 2D.
-			rb.AddTorque(-torque);		
+			rb.AddTorque(-torque * Time.deltaTime);		
 		}
 	}
 }
