@@ -32,7 +32,7 @@ public class Inv : MonoBehaviour {
         if (list.Count > 0 && list.Count > active) {
             if (transform.FindChild("Main Camera").childCount == 0) {
                 GameObject gun = Instantiate(Resources.Load<GameObject>(list[active].prefab_gun));
-                gun.transform.SetParent(transform.FindChild("Main Camera").transform);
+                gun.transform.SetParent(transform.FindChild("Main Camera"));
 
                 // The held copy loses its collider and body, so it neither falls nor is picked up
                 // again by OnCollisionEnter.
@@ -64,7 +64,7 @@ public class Inv : MonoBehaviour {
                     Destroy(gun.GetComponent<BoxCollider>());
                     Destroy(gun.GetComponent<Rigidbody>());
 
-                    gun.transform.SetParent(transform.FindChild("Main Camera").transform);
+                    gun.transform.SetParent(transform.FindChild("Main Camera"));
                     gun.transform.localPosition = list[active].pos;
                     gun.transform.localRotation = Quaternion.Euler(list[active].rot);
 
@@ -116,7 +116,7 @@ public class Inv : MonoBehaviour {
                 // list.
                 for (int a = 0; a < Inventory.transform.childCount; a++) {
                     if (Inventory.transform.GetChild(a).childCount > 0) {
-                        Destroy(Inventory.transform.GetChild(a).transform.GetChild(0).gameObject);
+                        Destroy(Inventory.transform.GetChild(a).GetChild(0).gameObject);
                     }
                 }
             }
@@ -129,16 +129,15 @@ public class Inv : MonoBehaviour {
                 }
                 Cursor.lockState = CursorLockMode.None;
 
-                int Count = list.Count;
                 // Only as many icons are made as there are cells under Inventory; extra items stay
                 // in the list but get no icon.
-                for (int i = 0; i < Count; i++) {
+                for (int i = 0; i < list.Count; i++) {
                     Item tmp = list[i];
                     if (Inventory.transform.childCount <= i) {
                         break;
                     }
                     GameObject img = Instantiate(cell);
-                    img.transform.SetParent(Inventory.transform.GetChild(i).transform);
+                    img.transform.SetParent(Inventory.transform.GetChild(i));
 
                     img.GetComponent<Image>().sprite = tmp.sprite;
                     // A negative count means unlimited, so no number is written.
@@ -172,8 +171,7 @@ public class Inv : MonoBehaviour {
     /// player and slightly raised, then removes its icon and list entry.
     /// </summary>
     void remove(Item item, GameObject obj) {
-        GameObject retTmp = Resources.Load<GameObject>(item.prefab_gun);
-        GameObject ret = Instantiate(retTmp);
+        GameObject ret = Instantiate(Resources.Load<GameObject>(item.prefab_gun));
         ret.GetComponent<Item>().num = item.num;
         ret.transform.position = transform.position + transform.forward + transform.up * 0.1f;
         Destroy(obj);
