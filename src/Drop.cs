@@ -15,16 +15,16 @@ public class Drop : MonoBehaviour, IDropHandler
             if (transform.childCount > 0)
             {
                 //同時に動かすよう作成
-                int Num = Inv.list.FindIndex(x => x.sprite == d.GetComponent<Image>().sprite);
+                int draggedIndex = Inv.list.FindIndex(x => x.sprite == d.GetComponent<Image>().sprite);
                 // Both items are found by sprite, so items sharing a sprite resolve to the first
                 // match in Inv.list.
-                int Num2 = Inv.list.FindIndex(x => x.sprite == transform.GetChild(0).GetComponent<Image>().sprite);
+                int occupantIndex = Inv.list.FindIndex(x => x.sprite == transform.GetChild(0).GetComponent<Image>().sprite);
                 // The current occupant goes to the dragged item's old slot, and their list entries
                 // are swapped to match.
                 transform.GetChild(0).SetParent(d.old);
-                Item item = Inv.list[Num];
-                Inv.list[Num] = Inv.list[Num2];
-                Inv.list[Num2] = item;
+                Item item = Inv.list[draggedIndex];
+                Inv.list[draggedIndex] = Inv.list[occupantIndex];
+                Inv.list[occupantIndex] = item;
                 //もともとドラッグしていたものをスロットへいれる
             }
             //自分の子供に入れる

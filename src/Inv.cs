@@ -132,20 +132,20 @@ public class Inv : MonoBehaviour {
                 // Only as many icons are made as there are cells under Inventory; extra items stay
                 // in the list but get no icon.
                 for (int i = 0; i < list.Count; i++) {
-                    Item tmp = list[i];
+                    Item item = list[i];
                     if (Inventory.transform.childCount <= i) {
                         break;
                     }
                     GameObject img = Instantiate(cell);
                     img.transform.SetParent(Inventory.transform.GetChild(i));
 
-                    img.GetComponent<Image>().sprite = tmp.sprite;
+                    img.GetComponent<Image>().sprite = item.sprite;
                     // A negative count means unlimited, so no number is written.
-                    if (tmp.num > 0) {
-                        img.transform.GetChild(0).GetComponent<Text>().text = tmp.num.ToString();
+                    if (item.num > 0) {
+                        img.transform.GetChild(0).GetComponent<Text>().text = item.num.ToString();
                     }
-                    // tmp and img are per-iteration locals, so each button removes its own item.
-                    img.AddComponent<Button>().onClick.AddListener(() => { remove(tmp, img); });
+                    // item and img are per-iteration locals, so each button removes its own item.
+                    img.AddComponent<Button>().onClick.AddListener(() => { remove(item, img); });
                 }
             }
         }
@@ -181,9 +181,9 @@ public class Inv : MonoBehaviour {
     private void OnCollisionEnter(Collision collision) {
         // The limit of 16 caps the list; PickTime allows at most one pickup per 0.05 s.
         if (list.Count < 16 && PickTime < Time.realtimeSinceStartup) {
-            Item tmp = collision.collider.GetComponent<Item>();
-            if (tmp != null) {
-                list.Add(tmp);
+            Item item = collision.collider.GetComponent<Item>();
+            if (item != null) {
+                list.Add(item);
                 Destroy(collision.collider.gameObject);
                 PickTime = Time.realtimeSinceStartup + 0.05f;
             }

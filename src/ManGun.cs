@@ -79,8 +79,8 @@ public class ManGun : MonoBehaviour {
             if (hp <= 0) {
                 // On death the soldier drops a "WeaponR" pickup, raised half a unit in front, and
                 // adds 15 score.
-                GameObject Wea = Instantiate(Resources.Load<GameObject>("WeaponR"));
-                Wea.transform.position = transform.position + (transform.forward + transform.up * 0.5f);
+                GameObject pickup = Instantiate(Resources.Load<GameObject>("WeaponR"));
+                pickup.transform.position = transform.position + (transform.forward + transform.up * 0.5f);
                 ScoreManeger.Score += 15;
                 Destroy(gameObject);
             }

@@ -48,8 +48,8 @@ public class ManShield : MonoBehaviour {
             isDam = true;
             if (hp <= 0) {
                 ScoreManeger.Score += 10;
-                GameObject Wea = Instantiate(Resources.Load<GameObject>("FAKlow"));
-                Wea.transform.position = transform.position + (transform.forward + transform.up * 0.1f);
+                GameObject pickup = Instantiate(Resources.Load<GameObject>("FAKlow"));
+                pickup.transform.position = transform.position + (transform.forward + transform.up * 0.1f);
                 Destroy(gameObject);
             }
         }

@@ -63,7 +63,7 @@ public class PlayerMove : MonoBehaviour {
             dashReady = true;
         }
         #endregion
-        #region Rotat
+        #region Rotate
         transform.localEulerAngles += new Vector3(0, frot * Input.GetAxis("Mouse X"), 0);
         camera.transform.localEulerAngles += new Vector3(-frot * Input.GetAxis("Mouse Y"), 0,0);
         // Euler x wraps to 0..360; values in 180..290 mean looking too far up and are clamped to

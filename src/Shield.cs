@@ -8,18 +8,18 @@ public class Shield : MonoBehaviour {
     private float hp = 3;
     public Material matDamage;
     private Material oldMaterial;
-    private Renderer dumRend;
+    private Renderer rend;
     bool isDam;
     float damTime;
 
     private void Start() {
-        dumRend = GetComponent<Renderer>();
-        oldMaterial = dumRend.material;
+        rend = GetComponent<Renderer>();
+        oldMaterial = rend.material;
     }
 
     void FixedUpdate() {
         if (Time.realtimeSinceStartup > damTime && isDam) {
-            dumRend.material = oldMaterial;
+            rend.material = oldMaterial;
             isDam = false;
         }
     }
@@ -27,7 +27,7 @@ public class Shield : MonoBehaviour {
     private void OnCollisionEnter(Collision collision) {
         if (collision.collider.GetComponent<Bullet>() != null && !isDam) {
             hp--;
-            dumRend.material = matDamage;
+            rend.material = matDamage;
             damTime = Time.realtimeSinceStartup + 0.05f;
             isDam = true;
             if (hp <= 0) {
